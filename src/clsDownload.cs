@@ -103,6 +103,7 @@ namespace ralriVel
                 SendErrorMessage("Beim Download des Pakets '" + currentFile.Name +"' ist ein Fehler aufgetreten.");
                 SendErrorDetials(e.Error.ToString());
                 errors = true;
+                downloading = false;
             }
 
             // error?
@@ -490,7 +491,7 @@ namespace ralriVel
             canceld = false;
             errors = false;
             // Cleared here. The completion handler of the update list sets it again depending on
-            // whether any packages are missing.
+            // whether any packages are missing; a resumed run sets it from the counter below.
             plugins = false;
             if (listPluginsToBeInstalled == null)
             {
@@ -509,6 +510,7 @@ namespace ralriVel
                     SendNothingToUpdate();
                 else
                 {
+                    plugins = currentFileNumber <= listPluginsToBeInstalled.Count;
                     SendUpdateContinued();
                     ContinueDownloading();
                 }

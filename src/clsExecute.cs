@@ -206,7 +206,7 @@ namespace ralriVel
                 System.Diagnostics.Process p = new System.Diagnostics.Process();
                 p.EnableRaisingEvents = false;
                 p.StartInfo.FileName = "explorer";
-                p.StartInfo.Arguments = path;
+                p.StartInfo.Arguments = path.Replace('\\', System.IO.Path.DirectorySeparatorChar);
                 p.Start();
             }
             catch (Exception err)
@@ -228,7 +228,7 @@ namespace ralriVel
             {
                 System.Diagnostics.Process p = new System.Diagnostics.Process();
                 p.EnableRaisingEvents = false;
-                p.StartInfo.FileName = clsSettings.GetSettingFolderPlugins + plugin.Path + @"\" + plugin.Filename;
+                p.StartInfo.FileName = clsSettings.GetSettingFolderPlugins + plugin.Path + @"\" + plugin.Filename + clsSettings.constFileExtentionBinaryExe;
                 p.StartInfo.Arguments = "";
                 p.Start();
                 p.WaitForExit();
@@ -504,8 +504,8 @@ namespace ralriVel
                                 }
                             }
 
-                            string ortner = subdirs[subdir].Replace(System.IO.Directory.GetParent(subdirs[subdir]).ToString() + @"\", "");
-                            string file = filenames[filename].Replace(subdirs[subdir] + @"\", "").Replace(".exe", "");
+                            string ortner = System.IO.Path.GetFileName(subdirs[subdir]);
+                            string file = System.IO.Path.GetFileNameWithoutExtension(filenames[filename]);
 
                             clsSettings.ktVersionFile newPlugin = new clsSettings.ktVersionFile(
                                 pluginAssemblyTitle.Title ?? ""

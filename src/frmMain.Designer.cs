@@ -43,6 +43,9 @@ namespace ralriVel
             this.mmiFile = new global::System.Windows.Forms.ToolStripMenuItem();
             this.miFileInternetOptions = new global::System.Windows.Forms.ToolStripMenuItem();
             this.miFileUserRights = new global::System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem1 = new global::System.Windows.Forms.ToolStripSeparator();
+            this.mmiFileShowFolder_SchoolData = new global::System.Windows.Forms.ToolStripMenuItem();
+            this.mmiFileShowFolder_Upload = new global::System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem4 = new global::System.Windows.Forms.ToolStripSeparator();
             this.mmiFileExit = new global::System.Windows.Forms.ToolStripMenuItem();
             this.mmiUpdate = new global::System.Windows.Forms.ToolStripMenuItem();
@@ -235,6 +238,9 @@ namespace ralriVel
             this.mmiFile.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[] {
             this.miFileInternetOptions,
             this.miFileUserRights,
+            this.toolStripMenuItem1,
+            this.mmiFileShowFolder_SchoolData,
+            this.mmiFileShowFolder_Upload,
             this.toolStripMenuItem4,
             this.mmiFileExit});
             this.mmiFile.Name = "mmiFile";
@@ -254,6 +260,25 @@ namespace ralriVel
             this.miFileUserRights.Size = new global::System.Drawing.Size(349, 22);
             this.miFileUserRights.Text = "Einstellungen zu den Benutzerrechten";
             this.miFileUserRights.Click += new global::System.EventHandler(this.miFileUserRights_Click);
+            // 
+            // toolStripMenuItem1
+            // 
+            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
+            this.toolStripMenuItem1.Size = new global::System.Drawing.Size(346, 6);
+            // 
+            // mmiFileShowFolder_SchoolData
+            // 
+            this.mmiFileShowFolder_SchoolData.Name = "mmiFileShowFolder_SchoolData";
+            this.mmiFileShowFolder_SchoolData.Size = new global::System.Drawing.Size(349, 22);
+            this.mmiFileShowFolder_SchoolData.Text = "Ordner \'Schuldaten\' anzeigen";
+            this.mmiFileShowFolder_SchoolData.Click += new global::System.EventHandler(this.mmiFileShowFolder_SchoolData_Click);
+            // 
+            // mmiFileShowFolder_Upload
+            // 
+            this.mmiFileShowFolder_Upload.Name = "mmiFileShowFolder_Upload";
+            this.mmiFileShowFolder_Upload.Size = new global::System.Drawing.Size(349, 22);
+            this.mmiFileShowFolder_Upload.Text = "Ordner \'Upload\' anzeigen";
+            this.mmiFileShowFolder_Upload.Click += new global::System.EventHandler(this.mmiFileShowFolder_Upload_Click);
             // 
             // toolStripMenuItem4
             // 
@@ -343,6 +368,9 @@ namespace ralriVel
             // 
             // ssMain
             // 
+            this.ssMain.Items.AddRange(new global::System.Windows.Forms.ToolStripItem[] {
+            this.tslbl_Update,
+            this.lblVersion});
             this.ssMain.Location = new global::System.Drawing.Point(0, 411);
             this.ssMain.Name = "ssMain";
             this.ssMain.Size = new global::System.Drawing.Size(612, 22);
@@ -480,6 +508,9 @@ namespace ralriVel
         private global::System.Windows.Forms.ToolStripMenuItem mmiHelp;
         private global::System.Windows.Forms.ToolStripMenuItem mmiHelpAbout;
         private global::System.Windows.Forms.ToolStripMenuItem mmiHelpShow;
+        private global::System.Windows.Forms.ToolStripSeparator toolStripMenuItem1;
+        private global::System.Windows.Forms.ToolStripMenuItem mmiFileShowFolder_SchoolData;
+        private global::System.Windows.Forms.ToolStripMenuItem mmiFileShowFolder_Upload;
         private global::System.Windows.Forms.ToolStripSeparator toolStripMenuItem4;
         private global::System.Windows.Forms.StatusStrip ssMain;
         private global::System.Windows.Forms.ToolStripMenuItem mmiUpdate;
