@@ -37,7 +37,7 @@ namespace ralriVel
             }
             if ((Application.StartupPath != clsSettings.ApplicationDataFolder) && File.Exists(clsSettings.ApplicationDataFolder + @"\" + Path.GetFileName(Application.ExecutablePath)))
             {
-                Process.Start(clsSettings.ApplicationDataFolder + @"\" + Path.GetFileName(Application.ExecutablePath));
+                Process.Start(Path.Combine(clsSettings.ApplicationDataFolder, Path.GetFileName(Application.ExecutablePath)));
             }
             else
             {

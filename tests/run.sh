@@ -7,15 +7,13 @@ dotnet build tests/ralriVel.Tests/ralriVel.Tests.csproj -c Release -nologo -v q
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
 out=tests/ralriVel.Tests/bin/Release/net48
 export MONO_IOMAP=all
+display=()
 if [ -z "${DISPLAY:-}" ]; then
-    Xvfb :97 -screen 0 1024x768x24 >/dev/null 2>&1 &
-    trap "kill $!" EXIT
-    export DISPLAY=:97
-    sleep 1
+    display=(xvfb-run -a -s "-screen 0 1024x768x24")
 fi
 status=0
 rm -f "$out/results.xml"
-mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" "$out/ralriVel.Tests.dll" -noshadow -parallel none -xml "$out/results.xml" "$@" || status=$?
+"${display[@]}" mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" "$out/ralriVel.Tests.dll" -noshadow -parallel none -xml "$out/results.xml" "$@" || status=$?
 [ -f "$out/results.xml" ] && python3 - "$out/results.xml" <<'PY'
 import sys, xml.etree.ElementTree as tree
 runs = tree.parse(sys.argv[1]).getroot().findall('assembly')
