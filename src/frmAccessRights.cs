@@ -117,7 +117,6 @@ namespace ralriVel
                 ListViewItem item = new ListViewItem(light.path, light.Unknown ? 2 : (light.allowWrite ? 0 : 1));
                 item.SubItems.Add(light.Reason);
                 item.ToolTipText = light.Details;
-                item.Tag = light;
                 lvFolders.Items.Add(item);
             }
         }
