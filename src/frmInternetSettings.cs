@@ -4,8 +4,8 @@
  * according to the two check boxes. btTest_Click requests the check page, then downloads the test
  * file through the same proxy, and sets boolConnectionTested only when both steps succeed.
  * CheckGUI turns that flag into the enabled state of btOK, and btOK_Click writes the control
- * values back to clsSettings. Editing the address, domain, port or user text clears the flag
- * again.
+ * values back to clsSettings. Editing the address, domain, port, user or password text clears
+ * the flag again.
  */
 using System;
 using System.ComponentModel;
@@ -328,8 +328,8 @@ namespace ralriVel
             {
                 tbPort.Text = clsSettings.ProxyPort.ToString();
             }
-            // These assignments raise the TextChanged handlers, which only clear the test flag,
-            // and it is already false at this point.
+            // These assignments raise the TextChanged handlers, which clear the test flag and run
+            // CheckGUI; the flag is already false at this point.
             tbAddress.Text = clsSettings.ProxyAddress;
             tbDomain.Text = clsSettings.ProxyDomain;
             tbUser.Text = clsSettings.ProxyUser;
@@ -339,8 +339,8 @@ namespace ralriVel
 
         /// <summary>
         /// Designer code that creates and places the controls and attaches the event handlers.
-        /// Those handlers are what the validation logic depends on: the address, port, user and
-        /// domain boxes reset the test flag, and the check boxes call CheckGUI.
+        /// Those handlers are what the validation logic depends on: the address, port, user, domain
+        /// and password boxes reset the test flag, and all of them call CheckGUI.
         /// </summary>
         private void InitializeComponent()
         {
@@ -463,6 +463,7 @@ namespace ralriVel
             this.mtbPassword.Size = new Size(268, 20);
             this.mtbPassword.TabIndex = 10;
             this.mtbPassword.MaskInputRejected += new MaskInputRejectedEventHandler(this.mtbPassword_MaskInputRejected);
+            this.mtbPassword.TextChanged += new EventHandler(this.mtbPassword_TextChanged);
             // 
             // btOK
             // 
@@ -645,9 +646,9 @@ namespace ralriVel
         /// </summary>
         private void tbAddress_TextChanged(object sender, EventArgs e)
         {
-            // Marks the tested configuration as stale. CheckGUI reads this flag the next time it
-            // runs to set btOK.
+            // Marks the tested configuration as stale, and CheckGUI disables btOK.
             boolConnectionTested = false;
+            CheckGUI();
         }
 
         /// <summary>
@@ -656,6 +657,7 @@ namespace ralriVel
         private void tbDomain_TextChanged(object sender, EventArgs e)
         {
             boolConnectionTested = false;
+            CheckGUI();
         }
 
         /// <summary>
@@ -666,6 +668,7 @@ namespace ralriVel
             // The port is parsed only when testing or saving, so any keystroke here is enough to
             // require a new test.
             boolConnectionTested = false;
+            CheckGUI();
         }
 
         /// <summary>
@@ -676,6 +679,16 @@ namespace ralriVel
             // Clears the flag like the other text boxes, so a changed user name has to be tested
             // again.
             boolConnectionTested = false;
+            CheckGUI();
+        }
+
+        /// <summary>
+        /// Ereignisprozedur, wenn sich der Inhalt der Passwortbox verändert
+        /// </summary>
+        private void mtbPassword_TextChanged(object sender, EventArgs e)
+        {
+            boolConnectionTested = false;
+            CheckGUI();
         }
     }
 }

@@ -28,7 +28,7 @@ namespace ralriVel.Tests
         }
 
         [Fact]
-        public void InternetSettings_PassedTestEnablesOkWhichSavesTheProxy()
+        public void InternetSettings_OkIsEnabledByAPassedTestAndDisabledByAnEditAndSavesTheProxy()
         {
             string data = Ui.NewDataFolder();
             Ui.Run(() =>
@@ -45,6 +45,10 @@ namespace ralriVel.Tests
                 Assert.False(Ui.Get<Button>(dialog, "btOK").Enabled);
                 Ui.Click(dialog, "btTest");
                 Assert.True(Ui.Get<Button>(dialog, "btOK").Enabled, Ui.Get<TextBox>(dialog, "tbStatus").Text);
+                Ui.Get<TextBox>(dialog, "tbPort").Text = "1";
+                Assert.False(Ui.Get<Button>(dialog, "btOK").Enabled);
+                Ui.Get<TextBox>(dialog, "tbPort").Text = portal.Port.ToString();
+                Ui.Click(dialog, "btTest");
                 Ui.Click(dialog, "btOK");
             });
             string settings = File.ReadAllText(Path.Combine(data, "settings.ktx"));
