@@ -482,6 +482,9 @@ namespace ralriVel
 
                         try
                         {
+                            pluginAssemblyTitle = null;
+                            pluginAssemblyDescription = null;
+                            pluginAssemblyVersion = null;
                             // exlusiv f¸r diese Schleife
                             object[] customAttributes = System.Reflection.Assembly.LoadFile(filenames[filename]).GetCustomAttributes(false);
 
@@ -508,11 +511,11 @@ namespace ralriVel
                             string file = System.IO.Path.GetFileNameWithoutExtension(filenames[filename]);
 
                             clsSettings.ktVersionFile newPlugin = new clsSettings.ktVersionFile(
-                                pluginAssemblyTitle.Title ?? ""
-                                , pluginAssemblyDescription.Description ?? ""
+                                pluginAssemblyTitle?.Title ?? ""
+                                , pluginAssemblyDescription?.Description ?? ""
                                 , file // - Dateiname des Plugins
                                 , ortner // - Ordner des Plugins
-                                , pluginAssemblyVersion.Version ?? ""
+                                , pluginAssemblyVersion?.Version ?? ""
                                 , ""
                                 );
 
@@ -645,6 +648,7 @@ namespace ralriVel
                 }
                 catch (Exception err)
                 {
+                    result = false;
                     HasErrors = true;
                     ErrorMessage = "Fehler beim Entpacken der Datei.";
                     ErrorDescription = err.Message;
@@ -746,7 +750,7 @@ namespace ralriVel
                 System.IO.StreamReader opentextfilename = new System.IO.StreamReader(System.IO.File.OpenRead(filename));
                 systemMessage = opentextfilename.ReadLine();
 
-                if (systemMessage.Substring(0, "ERROR:".Length) != "ERROR:")
+                if (systemMessage == null || !systemMessage.StartsWith("ERROR:", StringComparison.Ordinal))
                 {
                     // Keine Fehlermeldung von einem Webserver.
                     systemMessage = "";

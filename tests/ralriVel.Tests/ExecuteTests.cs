@@ -40,6 +40,21 @@ namespace ralriVel.Tests
         }
 
         [Fact]
+        public void PackageChecks_AMissingPackageIsNotDecryptedAndAShortOrEmptyFileIsNoServerMessage()
+        {
+            string data = Ui.NewDataFolder();
+            Assert.False(clsExecute.DecryptFile("geheim1", Path.Combine(data, "Temp", "fehlt.ktd"), Path.Combine(data, "Temp", "fehlt.ktc")));
+            string file = Path.Combine(data, "Temp", "antwort.ktd");
+            foreach (string content in new[] { "", "OK\nweiter" })
+            {
+                clsExecute.HasErrors = false;
+                File.WriteAllText(file, content);
+                Assert.Equal("", clsExecute.CheckMessageFile(file));
+                Assert.False(clsExecute.HasErrors, clsExecute.ErrorDescription);
+            }
+        }
+
+        [Fact]
         public void UncompressZipArchive_RefusesAnEntryOutsideTheTarget()
         {
             string data = Ui.NewDataFolder();
