@@ -319,11 +319,11 @@ namespace ralriVel
             }
 
             currentFile = f;
+            webClientAsync.DownloadFileCompleted += new AsyncCompletedEventHandler(clsDownload_DownloadFileCompleted);
+            webClientAsync.DownloadProgressChanged += new DownloadProgressChangedEventHandler(SendEvent_DownloadProgressChanged);
             // Every package is saved as <Filename>.ktd in the temp folder. The completion handler
             // later decrypts it to <Filename>.ktc there.
             webClientAsync.DownloadFileAsync(new Uri(GetURL(f.RemoteFile)), clsSettings.GetSettingFolderTemp + f.Filename + ".ktd");
-            webClientAsync.DownloadFileCompleted += new AsyncCompletedEventHandler(clsDownload_DownloadFileCompleted);
-            webClientAsync.DownloadProgressChanged += new DownloadProgressChangedEventHandler(SendEvent_DownloadProgressChanged);
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace ralriVel
             string url;
             // Fills the placeholders in the configured URL template. The requested file always
             // gets the .ktd extension, and ZIPFILE is always "0".
-            url = clsSettings.SettingsUpdateURL.Replace("<LOGIN>", login).Replace("<FILENAME>", filename + ".ktd").Replace("<ZIPFILE>", "0").Replace("<VERSION>", clsSettings.ApplicationVersion).Replace("<LASTUPDATE>", clsSettings.SettingsLastUpdate);
+            url = clsSettings.SettingsUpdateURL.Replace("<LOGIN>", Uri.EscapeDataString(login)).Replace("<FILENAME>", filename + ".ktd").Replace("<ZIPFILE>", "0").Replace("<VERSION>", clsSettings.ApplicationVersion).Replace("<LASTUPDATE>", clsSettings.SettingsLastUpdate);
             return url;
         }
 
@@ -401,7 +401,7 @@ namespace ralriVel
         }
         private void SendErrorDetials(string message)
         {
-            ErrorDetailsMessage.Invoke(this, new DownloadStatusEventArgs(message));
+            SendEvent_ErrorDetailsMessage(this, new DownloadStatusEventArgs(message));
         }
         protected virtual void SendEvent_ErrorDetailsMessage(Object sender, DownloadStatusEventArgs e)
         {
