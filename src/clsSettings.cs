@@ -73,7 +73,7 @@ namespace ralriVel
         {
             try
             {
-                XmlTextWriter writer = new XmlTextWriter(applicationDataFolder + "\\settings.ktx", System.Text.Encoding.ASCII);
+                XmlTextWriter writer = new XmlTextWriter(applicationDataFolder + "\\settings.ktx", System.Text.Encoding.UTF8);
                 writer.Formatting = System.Xml.Formatting.Indented;
                 writer.WriteStartElement("LocalSettings");
                 writer.WriteElementString("SchoolNumber", SettingsSchoolNumber);

@@ -149,6 +149,11 @@ namespace ralriVel
                     this.Visible = false;
                     clsExecute.RunPlugin(pnFile);
                     this.Visible = true;
+
+                    if (clsExecute.HasErrors)
+                    {
+                        ShowError();
+                    }
                 }
             }
         }
