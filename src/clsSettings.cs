@@ -13,8 +13,8 @@ namespace ralriVel
         private static string applicationVersion;
         public const string constErrorKey = "ERROR:";
         public const string constFileExtentionBinaryExe = ".exe";
-        public const string constFileExtentionCompressedDecrypted = ".ktd";
-        public const string constFileExtentionCompressedNotDecrypted = ".ktc";
+        public const string constFileExtentionCompressedEncrypted = ".ktd";
+        public const string constFileExtentionCompressedNotEncrypted = ".ktc";
         public const string constFileExtentionXMLFile = ".ktx";
         public const string constIVkey = "aBcDeFgH";
         public const string constLocalSettingsFile = "settings";

@@ -152,7 +152,7 @@ namespace ralriVel
             // 
             // ofdArchive
             // 
-            this.ofdArchive.Filter = "Updatearchiv (*" + clsSettings.constFileExtentionCompressedNotDecrypted + ")|*" + clsSettings.constFileExtentionCompressedNotDecrypted;
+            this.ofdArchive.Filter = "Updatearchiv (*" + clsSettings.constFileExtentionCompressedNotEncrypted + ")|*" + clsSettings.constFileExtentionCompressedNotEncrypted;
             this.ofdArchive.Title = "Updatearchiv auswählen";
             // 
             // frmImport
