@@ -124,14 +124,14 @@ namespace ralriVel
                 if (!canceld && !errors)
                 {
                     // Now all data of the encrypted File is in the temp folder: decrypt it
-                    if (!clsExecute.DecryptFile(password, clsSettings.GetSettingFolderTemp + currentFile.Filename + ".ktd", clsSettings.GetSettingFolderTemp + currentFile.Filename + ".ktc"))
+                    if (!clsExecute.DecryptFile(password, clsSettings.GetSettingFolderTemp + currentFile.Filename + clsSettings.constFileExtentionCompressedEncrypted, clsSettings.GetSettingFolderTemp + currentFile.Filename + clsSettings.constFileExtentionCompressedNotEncrypted))
                     {
                         // Setting canceld here also keeps the unpack step below from running for
                         // this package.
                         canceld = true;
                         downloading = false;
                     }
-                    else if (clsExecute.CountNumberOfFilesInZipArchive(clsSettings.GetSettingFolderTemp + currentFile.Filename + ".ktc") == 0)
+                    else if (clsExecute.CountNumberOfFilesInZipArchive(clsSettings.GetSettingFolderTemp + currentFile.Filename + clsSettings.constFileExtentionCompressedNotEncrypted) == 0)
                     {
                         canceld = true;
                         downloading = false;
@@ -140,7 +140,7 @@ namespace ralriVel
                     // password correct?
                     if (canceld)
                     {
-                        string txerrors = clsExecute.CheckMessageFile(clsSettings.GetSettingFolderTemp + currentFile.Filename + ".ktd");
+                        string txerrors = clsExecute.CheckMessageFile(clsSettings.GetSettingFolderTemp + currentFile.Filename + clsSettings.constFileExtentionCompressedEncrypted);
                         if (txerrors == "")
                         {
                             SendMesssage(" --> Falsches Passwort.");
@@ -173,9 +173,9 @@ namespace ralriVel
                     // Uncompress zipped-file
                     SendMesssage("Paket '" + currentFile.Name + "' wird verarbeitet");
                     if (currentFile.IsPlugin)
-                        clsExecute.UncompressZipArchive(clsSettings.GetSettingFolderTemp + currentFile.Filename + ".ktc", clsSettings.GetSettingFolderPlugins + currentFile.Path + @"\");
+                        clsExecute.UncompressZipArchive(clsSettings.GetSettingFolderTemp + currentFile.Filename + clsSettings.constFileExtentionCompressedNotEncrypted, clsSettings.GetSettingFolderPlugins + currentFile.Path + @"\");
                     else
-                        clsExecute.UncompressZipArchive(clsSettings.GetSettingFolderTemp + currentFile.Filename + ".ktc", clsSettings.ApplicationDataFolder + @"\" + currentFile.Path);
+                        clsExecute.UncompressZipArchive(clsSettings.GetSettingFolderTemp + currentFile.Filename + clsSettings.constFileExtentionCompressedNotEncrypted, clsSettings.ApplicationDataFolder + @"\" + currentFile.Path);
 
                     // Plugins
                     if (plugins && currentFileNumber >= listPluginsToBeInstalled.Count) plugins = false;
@@ -187,7 +187,7 @@ namespace ralriVel
                 else
                 {
                     // Uncompress zipped-file
-                    if (clsExecute.UncompressZipArchive(clsSettings.GetSettingFolderTemp + currentFile.Filename + ".ktc", clsSettings.ApplicationDataFolder + @"\"))
+                    if (clsExecute.UncompressZipArchive(clsSettings.GetSettingFolderTemp + currentFile.Filename + clsSettings.constFileExtentionCompressedNotEncrypted, clsSettings.ApplicationDataFolder + @"\"))
                     {
                         // Work with the downloaded update informations
                         clsExecute.StartupProcedure();
@@ -253,7 +253,7 @@ namespace ralriVel
                     downloading = true;
                     // DownloadFile sets currentFile, so the messages below can use its name only
                     // after this call.
-                    DownloadFile(new clsSettings.ktVersionFile("Updateinformationen", "Liste der KT-Programme, die für Ihre Schule vorhanden sind.", "update", "", "", "update"));
+                    DownloadFile(new clsSettings.ktVersionFile("Updateinformationen", "Liste der KT-Programme, die für Ihre Schule vorhanden sind.", clsSettings.constLocalVersionFileName, "", "", clsSettings.constUpdateQueryFile));
                     SendCurrentFileChanged("Anfrage: update");
                     SendMesssage("Paket '" + currentFile.Name + "' wird geladen.");
                 }
@@ -300,8 +300,8 @@ namespace ralriVel
             // The package file name and path come from the downloaded list. Both temp files and
             // the unpack target are checked so that they cannot point outside their base folders.
             // A failing check throws, and ContinueDownloading turns that into an error.
-            if (!IsInsideFolder(clsSettings.GetSettingFolderTemp, clsSettings.GetSettingFolderTemp + f.Filename + ".ktd")
-                || !IsInsideFolder(clsSettings.GetSettingFolderTemp, clsSettings.GetSettingFolderTemp + f.Filename + ".ktc")
+            if (!IsInsideFolder(clsSettings.GetSettingFolderTemp, clsSettings.GetSettingFolderTemp + f.Filename + clsSettings.constFileExtentionCompressedEncrypted)
+                || !IsInsideFolder(clsSettings.GetSettingFolderTemp, clsSettings.GetSettingFolderTemp + f.Filename + clsSettings.constFileExtentionCompressedNotEncrypted)
                 || !IsInsideFolder(targetBase, targetFolder))
                 throw new InvalidDataException("Ungültiger Dateipfad im Paket '" + f.Name + "'.");
 
@@ -323,7 +323,7 @@ namespace ralriVel
             webClientAsync.DownloadProgressChanged += new DownloadProgressChangedEventHandler(SendEvent_DownloadProgressChanged);
             // Every package is saved as <Filename>.ktd in the temp folder. The completion handler
             // later decrypts it to <Filename>.ktc there.
-            webClientAsync.DownloadFileAsync(new Uri(GetURL(f.RemoteFile)), clsSettings.GetSettingFolderTemp + f.Filename + ".ktd");
+            webClientAsync.DownloadFileAsync(new Uri(GetURL(f.RemoteFile)), clsSettings.GetSettingFolderTemp + f.Filename + clsSettings.constFileExtentionCompressedEncrypted);
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace ralriVel
             string url;
             // Fills the placeholders in the configured URL template. The requested file always
             // gets the .ktd extension, and ZIPFILE is always "0".
-            url = clsSettings.SettingsUpdateURL.Replace("<LOGIN>", Uri.EscapeDataString(login)).Replace("<FILENAME>", filename + ".ktd").Replace("<ZIPFILE>", "0").Replace("<VERSION>", clsSettings.ApplicationVersion).Replace("<LASTUPDATE>", clsSettings.SettingsLastUpdate);
+            url = clsSettings.SettingsUpdateURL.Replace("<LOGIN>", Uri.EscapeDataString(login)).Replace("<FILENAME>", filename + clsSettings.constFileExtentionCompressedEncrypted).Replace("<ZIPFILE>", "0").Replace("<VERSION>", clsSettings.ApplicationVersion).Replace("<LASTUPDATE>", clsSettings.SettingsLastUpdate);
             return url;
         }
 

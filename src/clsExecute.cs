@@ -443,9 +443,9 @@ namespace ralriVel
             try
             {
                 // Lokalen Pfad pr¸fen
-                if (System.IO.File.Exists(clsSettings.ApplicationDataFolder + @"\" + "update.ktx") == true)
+                if (System.IO.File.Exists(clsSettings.ApplicationDataFolder + @"\" + clsSettings.constLocalVersionFileName + clsSettings.constFileExtentionXMLFile) == true)
                 {
-                    xmlExtractPluginAndFileInformations(clsSettings.ApplicationDataFolder + @"\" + "update.ktx");
+                    xmlExtractPluginAndFileInformations(clsSettings.ApplicationDataFolder + @"\" + clsSettings.constLocalVersionFileName + clsSettings.constFileExtentionXMLFile);
                 }
             }
             catch (Exception err)
@@ -474,7 +474,7 @@ namespace ralriVel
                 for (int subdir = 0; subdir < subdirs.Length; subdir++)
                 {
                     // exe-Datei ermitteln
-                    string[] filenames = System.IO.Directory.GetFiles(subdirs[subdir], "*.exe");
+                    string[] filenames = System.IO.Directory.GetFiles(subdirs[subdir], "*" + clsSettings.constFileExtentionBinaryExe);
 
                     for (int filename = 0; filename < filenames.Length; filename++)
                     {
@@ -599,7 +599,7 @@ namespace ralriVel
                             MD5 passphraseGenerator = new MD5CryptoServiceProvider();
                             byte[] passphrase = Encoding.Default.GetBytes(password);
                             byte[] hash = passphraseGenerator.ComputeHash(passphrase);
-                            byte[] iv = Encoding.Default.GetBytes("aBcDeFgH");
+                            byte[] iv = Encoding.Default.GetBytes(clsSettings.constIVkey);
 
                         // Streams ˆffnen
                             FileStream streamIN = new FileStream(filenameIN, FileMode.Open, FileAccess.Read);
@@ -750,7 +750,7 @@ namespace ralriVel
                 System.IO.StreamReader opentextfilename = new System.IO.StreamReader(System.IO.File.OpenRead(filename));
                 systemMessage = opentextfilename.ReadLine();
 
-                if (systemMessage == null || !systemMessage.StartsWith("ERROR:", StringComparison.Ordinal))
+                if (systemMessage == null || !systemMessage.StartsWith(clsSettings.constErrorKey, StringComparison.Ordinal))
                 {
                     // Keine Fehlermeldung von einem Webserver.
                     systemMessage = "";
@@ -758,7 +758,7 @@ namespace ralriVel
                 else
                 {
                     // Datei enth‰lt eine Systemnachricht vom Web-Server.
-                    systemMessage = systemMessage.Substring("ERROR:".Length, systemMessage.Length - "ERROR:".Length) + opentextfilename.ReadToEnd();
+                    systemMessage = systemMessage.Substring(clsSettings.constErrorKey.Length, systemMessage.Length - clsSettings.constErrorKey.Length) + opentextfilename.ReadToEnd();
                 }
 
                 // Objekt zum Lesen schlieﬂen

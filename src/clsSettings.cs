@@ -50,9 +50,9 @@ namespace ralriVel
         {
             try
             {
-                if (File.Exists(applicationDataFolder + "\\settings.ktx"))
+                if (File.Exists(applicationDataFolder + "\\" + constLocalSettingsFile + constFileExtentionXMLFile))
                 {
-                    XmlReader reader = new XmlTextReader(applicationDataFolder + "\\settings.ktx") { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
+                    XmlReader reader = new XmlTextReader(applicationDataFolder + "\\" + constLocalSettingsFile + constFileExtentionXMLFile) { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null };
                     while (reader.Read())
                     {
                         if ((reader.NodeType == XmlNodeType.Element) && (reader.Name == "LocalSettings"))
@@ -73,7 +73,7 @@ namespace ralriVel
         {
             try
             {
-                XmlTextWriter writer = new XmlTextWriter(applicationDataFolder + "\\settings.ktx", System.Text.Encoding.UTF8);
+                XmlTextWriter writer = new XmlTextWriter(applicationDataFolder + "\\" + constLocalSettingsFile + constFileExtentionXMLFile, System.Text.Encoding.UTF8);
                 writer.Formatting = System.Xml.Formatting.Indented;
                 writer.WriteStartElement("LocalSettings");
                 writer.WriteElementString("SchoolNumber", SettingsSchoolNumber);
