@@ -12,7 +12,7 @@ namespace ralriVel
 
         public static bool CheckAcessSuccess(string path)
         {
-            bool flag = true;
+            bool result = true;
             try
             {
                 string[] directories = Directory.GetDirectories(path);
@@ -22,7 +22,7 @@ namespace ralriVel
                     {
                         if (!CheckAcessSuccess(directories[i]))
                         {
-                            flag = false;
+                            result = false;
                         }
                     }
                 }
@@ -36,14 +36,14 @@ namespace ralriVel
             catch
             {
                 statusFoldersNoSuccess = statusFoldersNoSuccess + "-  " + path + Environment.NewLine;
-                flag = false;
+                result = false;
             }
-            return flag;
+            return result;
         }
 
         public static bool manualCheckFolder(string path)
         {
-            bool flag = true;
+            bool result = true;
             try
             {
                 if (!Directory.Exists(path))
@@ -59,28 +59,28 @@ namespace ralriVel
                 }
                 catch
                 {
-                    flag = false;
+                    result = false;
                 }
-                string str = "";
+                string content = "";
                 try
                 {
-                    str = "";
+                    content = "";
                     TextReader reader = new StreamReader(path + @"\readtest.txt");
-                    str = reader.ReadToEnd();
+                    content = reader.ReadToEnd();
                     reader.Close();
-                    if (str != "ReadTest")
+                    if (content != "ReadTest")
                     {
-                        flag = false;
+                        result = false;
                     }
                 }
                 catch
                 {
-                    flag = false;
+                    result = false;
                 }
                 try
                 {
                     File.Delete(path + @"\readtest.txt");
-                    return flag;
+                    return result;
                 }
                 catch
                 {
@@ -89,9 +89,9 @@ namespace ralriVel
             }
             catch
             {
-                flag = false;
+                result = false;
             }
-            return flag;
+            return result;
         }
     }
 }

@@ -30,10 +30,10 @@ namespace ralriVel
             clsSettings.ApplicationDataFolder = Directory.GetParent(Application.UserAppDataPath).ToString();
             clsSettings.ApplicationVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
             clsSettings.LoadSettings();
-            foreach (string str in Directory.GetFiles(clsSettings.ApplicationDataFolder, "*.ktnew"))
+            foreach (string newFile in Directory.GetFiles(clsSettings.ApplicationDataFolder, "*.ktnew"))
             {
-                File.Delete(str.Replace(".ktnew", ""));
-                File.Move(str, str.Replace(".ktnew", ""));
+                File.Delete(newFile.Replace(".ktnew", ""));
+                File.Move(newFile, newFile.Replace(".ktnew", ""));
             }
             if ((Application.StartupPath != clsSettings.ApplicationDataFolder) && File.Exists(clsSettings.ApplicationDataFolder + @"\" + Path.GetFileName(Application.ExecutablePath)))
             {

@@ -264,11 +264,11 @@ namespace ralriVel
                 ZipEntry theEntry = null;
                 while ((theEntry = s.GetNextEntry()) != null)
                 {
-                    string directoryName = GetZipEntryTargetPath(folderOUT, theEntry.Name);
+                    string targetPath = GetZipEntryTargetPath(folderOUT, theEntry.Name);
 
                     // create this directory
-                    string pathName = Path.GetDirectoryName(directoryName);
-                    string fileName = Path.GetFileName(directoryName);
+                    string pathName = Path.GetDirectoryName(targetPath);
+                    string fileName = Path.GetFileName(targetPath);
 
                     Directory.CreateDirectory(pathName);
 
@@ -276,7 +276,7 @@ namespace ralriVel
                     if (fileName != String.Empty)
                     {
                         // create a new file
-                        FileStream streamWriter = File.Create(directoryName);
+                        FileStream streamWriter = File.Create(targetPath);
 
                         // fill the new file
                         int size = 2048;
@@ -507,14 +507,14 @@ namespace ralriVel
                                 }
                             }
 
-                            string ortner = System.IO.Path.GetFileName(subdirs[subdir]);
+                            string folder = System.IO.Path.GetFileName(subdirs[subdir]);
                             string file = System.IO.Path.GetFileNameWithoutExtension(filenames[filename]);
 
                             clsSettings.ktVersionFile newPlugin = new clsSettings.ktVersionFile(
                                 pluginAssemblyTitle?.Title ?? ""
                                 , pluginAssemblyDescription?.Description ?? ""
                                 , file // - Dateiname des Plugins
-                                , ortner // - Ordner des Plugins
+                                , folder // - Ordner des Plugins
                                 , pluginAssemblyVersion?.Version ?? ""
                                 , ""
                                 );
@@ -747,8 +747,8 @@ namespace ralriVel
             
             try
             {
-                System.IO.StreamReader opentextfilename = new System.IO.StreamReader(System.IO.File.OpenRead(filename));
-                systemMessage = opentextfilename.ReadLine();
+                System.IO.StreamReader reader = new System.IO.StreamReader(System.IO.File.OpenRead(filename));
+                systemMessage = reader.ReadLine();
 
                 if (systemMessage == null || !systemMessage.StartsWith(clsSettings.constErrorKey, StringComparison.Ordinal))
                 {
@@ -758,11 +758,11 @@ namespace ralriVel
                 else
                 {
                     // Datei enth‰lt eine Systemnachricht vom Web-Server.
-                    systemMessage = systemMessage.Substring(clsSettings.constErrorKey.Length, systemMessage.Length - clsSettings.constErrorKey.Length) + opentextfilename.ReadToEnd();
+                    systemMessage = systemMessage.Substring(clsSettings.constErrorKey.Length, systemMessage.Length - clsSettings.constErrorKey.Length) + reader.ReadToEnd();
                 }
 
                 // Objekt zum Lesen schlieﬂen
-                opentextfilename.Close();
+                reader.Close();
 
 
             }
@@ -1194,20 +1194,20 @@ namespace ralriVel
                 XmlTextReader reader = new XmlTextReader(filename);
                 reader.XmlResolver = null;
 
-                clsSettings.ktVersionFile empty = new clsSettings.ktVersionFile();
+                clsSettings.ktVersionFile file;
 
                 while (reader.Read())
                 {
                     if (reader.NodeType == XmlNodeType.Element && reader.Name == "plugin")
                     {
-                        empty = xmlExtractFileInformations(reader.ReadSubtree());
-                        listRequiredPlugins.Add(empty);
+                        file = xmlExtractFileInformations(reader.ReadSubtree());
+                        listRequiredPlugins.Add(file);
                     }
                     else if (reader.NodeType == XmlNodeType.Element && reader.Name == "replace")
                     {
-                        empty = xmlExtractFileInformations(reader.ReadSubtree());
-                        empty.IsPlugin = false;
-                        listRequiredReplaceFiles.Add(empty);
+                        file = xmlExtractFileInformations(reader.ReadSubtree());
+                        file.IsPlugin = false;
+                        listRequiredReplaceFiles.Add(file);
                     }
                 }
 

@@ -127,12 +127,12 @@ namespace ralriVel
 
         private static string xmlExtractTextValue(XmlReader TextValue)
         {
-            string str = "";
+            string result = "";
             while (TextValue.Read())
             {
-                str = str + TextValue.Value;
+                result = result + TextValue.Value;
             }
-            return str;
+            return result;
         }
 
         private static void xmlLoadSettings(XmlReader settings)
