@@ -64,7 +64,6 @@ namespace ralriVel
                 string content = "";
                 try
                 {
-                    content = "";
                     TextReader reader = new StreamReader(path + @"\readtest.txt");
                     content = reader.ReadToEnd();
                     reader.Close();

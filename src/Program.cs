@@ -1,6 +1,5 @@
 namespace ralriVel
 {
-    using ralriVel.Forms;
     using System;
     using System.Diagnostics;
     using System.IO;

@@ -344,11 +344,9 @@ namespace ralriVel
 
         private string GetURL(string filename)
         {
-            string url;
             // Fills the placeholders in the configured URL template. The requested file always
             // gets the .ktd extension, and ZIPFILE is always "0".
-            url = clsSettings.SettingsUpdateURL.Replace("<LOGIN>", Uri.EscapeDataString(login)).Replace("<FILENAME>", filename + clsSettings.constFileExtentionCompressedEncrypted).Replace("<ZIPFILE>", "0").Replace("<VERSION>", clsSettings.ApplicationVersion).Replace("<LASTUPDATE>", clsSettings.SettingsLastUpdate);
-            return url;
+            return clsSettings.SettingsUpdateURL.Replace("<LOGIN>", Uri.EscapeDataString(login)).Replace("<FILENAME>", filename + clsSettings.constFileExtentionCompressedEncrypted).Replace("<ZIPFILE>", "0").Replace("<VERSION>", clsSettings.ApplicationVersion).Replace("<LASTUPDATE>", clsSettings.SettingsLastUpdate);
         }
 
         #endregion

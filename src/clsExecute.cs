@@ -557,7 +557,7 @@ namespace ralriVel
                     {
                         if (PluginIsInList(listRequiredPlugins[plugin] as clsSettings.ktVersionFile, listActivePlugins) == false)
                         {
-                            listMissingPlugins.Add(listRequiredPlugins[plugin] as clsSettings.ktVersionFile);
+                            listMissingPlugins.Add(listRequiredPlugins[plugin]);
                         }
                     }
                 }
@@ -692,8 +692,7 @@ namespace ralriVel
             try
             {
 
-                Encoding TheEncoding = Encoding.Unicode;
-                TextWriter tw = new StreamWriter(fileName, false, TheEncoding);
+                TextWriter tw = new StreamWriter(fileName, false, Encoding.Unicode);
                 tw.Write(content);
                 tw.Close();
             }
@@ -1235,23 +1234,23 @@ namespace ralriVel
             {
                 if (plugin.NodeType == XmlNodeType.Element && plugin.Name == "name")
                 {
-                    result.Name = xmlExtractTextValue(plugin.ReadSubtree()).ToString();
+                    result.Name = xmlExtractTextValue(plugin.ReadSubtree());
                 }
                 else if (plugin.NodeType == XmlNodeType.Element && plugin.Name == "filename")
                 {
-                    result.Filename = xmlExtractTextValue(plugin.ReadSubtree()).ToString();
+                    result.Filename = xmlExtractTextValue(plugin.ReadSubtree());
                 }
                 else if (plugin.NodeType == XmlNodeType.Element && plugin.Name == "remotefile")
                 {
-                    result.RemoteFile = xmlExtractTextValue(plugin.ReadSubtree()).ToString();
+                    result.RemoteFile = xmlExtractTextValue(plugin.ReadSubtree());
                 }
                 else if (plugin.NodeType == XmlNodeType.Element && plugin.Name == "path")
                 {
-                    result.Path = xmlExtractTextValue(plugin.ReadSubtree()).ToString();
+                    result.Path = xmlExtractTextValue(plugin.ReadSubtree());
                 }
                 else if (plugin.NodeType == XmlNodeType.Element && plugin.Name == "version")
                 {
-                    result.Version = xmlExtractTextValue(plugin.ReadSubtree()).ToString();
+                    result.Version = xmlExtractTextValue(plugin.ReadSubtree());
                 }
 
             }

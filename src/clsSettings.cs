@@ -565,12 +565,6 @@ namespace ralriVel
 
             public ktVersionFile(string name, string description, string filename, string path, string version, string remoteFile)
             {
-                Version = "";
-                Name = "";
-                Filename = "";
-                RemoteFile = "";
-                Path = "";
-                Description = "";
                 IsPlugin = true;
                 Version = version;
                 Name = name;
