@@ -12,7 +12,7 @@ using ICSharpCode.SharpZipLib.Zip;
 namespace ralriVel
 {
         /// <summary>
-        /// Funktionen in dieser Klasse dienen der programmm internen Ausf¸hrung von Funktionen.
+        /// Funktionen in dieser Klasse dienen der programmm internen Ausführung von Funktionen.
         /// </summary>
     public static class clsExecute
     {
@@ -30,10 +30,10 @@ namespace ralriVel
             public static ArrayList listRequiredReplaceFiles = new ArrayList();
 
 
-        // Eigenschaften ¸ber die Assembly
+        // Eigenschaften über die Assembly
 
             /// <summary>
-            /// Gibt den Produktnamen zur¸ck.
+            /// Gibt den Produktnamen zurück.
             /// </summary>
             public static string AssemblyProduct
             {
@@ -50,7 +50,7 @@ namespace ralriVel
             }
 
             /// <summary>
-            /// Gibt das Copyright zur¸ck.
+            /// Gibt das Copyright zurück.
             /// </summary>
             public static string AssemblyCopyright
             {
@@ -67,7 +67,7 @@ namespace ralriVel
             }
 
             /// <summary>
-            /// Gibt die Beschreibung zur¸ck.
+            /// Gibt die Beschreibung zurück.
             /// </summary>
             public static string AssemblyDescription
             {
@@ -84,7 +84,7 @@ namespace ralriVel
             }
 
             /// <summary>
-            /// Gibt die Firma zur¸ck.
+            /// Gibt die Firma zurück.
             /// </summary>
             public static string AssemblyCompany
             {
@@ -101,7 +101,7 @@ namespace ralriVel
             }
 
             /// <summary>
-            /// Gibt den Titel zur¸ck.
+            /// Gibt den Titel zurück.
             /// </summary>
             public static string AssemblyTitle
             {
@@ -126,7 +126,7 @@ namespace ralriVel
             }
 
             /// <summary>
-            /// Gibt die Version zur¸ck.
+            /// Gibt die Version zurück.
             /// </summary>
             public static string AssemblyVersion
             {
@@ -137,7 +137,7 @@ namespace ralriVel
             }
 
             /// <summary>
-            /// Gibt die Kompatibilit‰tsinformation zur¸ck.
+            /// Gibt die Kompatibilitätsinformation zurück.
             /// </summary>
             public static string VersionCompatibility
             {
@@ -196,9 +196,9 @@ namespace ralriVel
 
 
         /// <summary>
-        /// ÷ffnet einen Ordner.
+        /// Öffnet einen Ordner.
         /// </summary>
-        /// <param name="path">Ordner der ge÷ffnet werden soll.</param>
+        /// <param name="path">Ordner der geöffnet werden soll.</param>
         public static void OpenFolder(string path)
         {
             try
@@ -259,7 +259,7 @@ namespace ralriVel
                 ZipInputStream s = new ZipInputStream(System.IO.File.OpenRead(filenameIN));
 
                 // iterate over the entry collection
-                // Dies kˆnnte eine sehr gro˙e ZIP-Datei sein.
+                // Dies könnte eine sehr große ZIP-Datei sein.
                 // Es werden nicht alle Dateien auf einmal eingelesen.
                 ZipEntry theEntry = null;
                 while ((theEntry = s.GetNextEntry()) != null)
@@ -332,10 +332,10 @@ namespace ralriVel
 
 
         /// <summary>
-        /// Ermittelt, ob eine Datei bereits in der ¸bergebenen Liste enthalten ist.
+        /// Ermittelt, ob eine Datei bereits in der übergebenen Liste enthalten ist.
         /// </summary>
         /// <param name="plugin">Datei name die verglichen werden soll.</param>
-        /// <param name="list">ArrayList in der die Datei enthalten sein kˆnnte.</param>
+        /// <param name="list">ArrayList in der die Datei enthalten sein könnte.</param>
         public static bool PluginIsInList(clsSettings.ktVersionFile plugin, ArrayList list)
         {
             try
@@ -366,7 +366,7 @@ namespace ralriVel
 
 
         /// <summary>
-        /// Lˆscht alle Dateien im TEMP
+        /// Löscht alle Dateien im TEMP
         /// </summary>
         public static void ClearTempFolder()
         {
@@ -391,7 +391,7 @@ namespace ralriVel
         /// </summary>
         public static void StartupProcedure()
         {
-            // Zun‰chst sollen einmal alle benˆtigten Hilfswerte aktualisiert werdenen.
+            // Zunächst sollen einmal alle benötigten Hilfswerte aktualisiert werdenen.
             listRequiredPlugins.Clear();
             listRequiredReplaceFiles.Clear();
             listOutdatedPlugins.Clear();
@@ -419,13 +419,13 @@ namespace ralriVel
                     System.IO.Directory.CreateDirectory(clsSettings.GetSettingFolderDataUpload);
                 }
 
-                // - Verzeichnis "Plugins" im Ausf¸hrungsverzeichnis
+                // - Verzeichnis "Plugins" im Ausführungsverzeichnis
                 if (System.IO.Directory.Exists(clsSettings.GetSettingFolderPlugins) == false)
                 {
                     System.IO.Directory.CreateDirectory(clsSettings.GetSettingFolderPlugins);
                 }
 
-                // - Verzeichnis "Temp" im Ausf¸hrungsverzeichnis
+                // - Verzeichnis "Temp" im Ausführungsverzeichnis
                 if (System.IO.Directory.Exists(clsSettings.GetSettingFolderTemp) == false)
                 {
                     System.IO.Directory.CreateDirectory(clsSettings.GetSettingFolderTemp);
@@ -439,10 +439,10 @@ namespace ralriVel
             }
 
             // Die XML-Datei 'Update.ktx' muss nach Plugins und ersetzenden Dateien durchsucht werden,
-            // da diese Informationen f¸r den Rest der Prs¸fung notwendig sind (vergleich).
+            // da diese Informationen für den Rest der Prüfung notwendig sind (vergleich).
             try
             {
-                // Lokalen Pfad pr¸fen
+                // Lokalen Pfad prüfen
                 if (System.IO.File.Exists(clsSettings.ApplicationDataFolder + @"\" + clsSettings.constLocalVersionFileName + clsSettings.constFileExtentionXMLFile) == true)
                 {
                     xmlExtractPluginAndFileInformations(clsSettings.ApplicationDataFolder + @"\" + clsSettings.constLocalVersionFileName + clsSettings.constFileExtentionXMLFile);
@@ -458,7 +458,7 @@ namespace ralriVel
 
             // Suchen der Plugins im Verzeichnis Plugins
             //		- die aktuellen Versionen sollen ermittelt werden
-            //		- es soll gepr¸ft werden, ob ein Update notwendig ist
+            //		- es soll geprüft werden, ob ein Update notwendig ist
             try
             {
                 // Temorar
@@ -466,7 +466,7 @@ namespace ralriVel
                 System.Reflection.AssemblyDescriptionAttribute pluginAssemblyDescription = null;
                 System.Reflection.AssemblyFileVersionAttribute pluginAssemblyVersion = null;
 
-                // Prs¸fen ob Plugins vorhanden sind.
+                // Prüfen ob Plugins vorhanden sind.
                 string[] subdirs = System.IO.Directory.GetDirectories(clsSettings.GetSettingFolderPlugins);
 
 
@@ -485,7 +485,7 @@ namespace ralriVel
                             pluginAssemblyTitle = null;
                             pluginAssemblyDescription = null;
                             pluginAssemblyVersion = null;
-                            // exlusiv f¸r diese Schleife
+                            // exlusiv für diese Schleife
                             object[] customAttributes = System.Reflection.Assembly.LoadFile(filenames[filename]).GetCustomAttributes(false);
 
                             for (int i = 0; i < customAttributes.Length; i++)
@@ -520,7 +520,7 @@ namespace ralriVel
                                 );
 
 
-                            // Prs¸fen ob Plugin gelistet d¸rfte
+                            // Prüfen ob Plugin gelistet dürfte
                             if (PluginIsInList(newPlugin, listRequiredPlugins) == false)
                             {
                                 // veraltete Plugins
@@ -548,7 +548,7 @@ namespace ralriVel
                     }
                 }
 
-                // Prs¸fen, ob alle Pl‰ne gefunden wurden
+                // Prüfen, ob alle Pläne gefunden wurden
                 //		- Plugins aus XML-Liste als fehlend markieren.
                 try
                 {
@@ -601,7 +601,7 @@ namespace ralriVel
                             byte[] hash = passphraseGenerator.ComputeHash(passphrase);
                             byte[] iv = Encoding.Default.GetBytes(clsSettings.constIVkey);
 
-                        // Streams ˆffnen
+                        // Streams öffnen
                             FileStream streamIN = new FileStream(filenameIN, FileMode.Open, FileAccess.Read);
                             FileStream streamOUT = new FileStream(filenameOUT, FileMode.OpenOrCreate, FileAccess.Write);
                             streamOUT.SetLength(0);
@@ -660,7 +660,7 @@ namespace ralriVel
 
 
         /// <summary>
-        /// Lˆscht die Datei 'proxytest.txt' im tempor‰ren Verzeichnis.
+        /// Löscht die Datei 'proxytest.txt' im temporären Verzeichnis.
         /// </summary>
         public static void DeleteProxyTestFile()
         {
@@ -679,7 +679,7 @@ namespace ralriVel
 
 
 
-        // temp. Dateien f¸r die Hilfe
+        // temp. Dateien für die Hilfe
 
         /// <summary>
         /// Erstellt eine Datei mit bestimmtem Inhalt.
@@ -707,7 +707,7 @@ namespace ralriVel
 
 
         /// <summary>
-        /// Zaehlt fehlerfrei ermittelte Eintr‰ge in einem ZIP-Container, sodass Fehler bemerkt werden kˆnnen.
+        /// Zaehlt fehlerfrei ermittelte Einträge in einem ZIP-Container, sodass Fehler bemerkt werden können.
         /// </summary>
         /// <param name="filename"></param>
         public static int CountNumberOfFilesInZipArchive(string filename)
@@ -739,7 +739,7 @@ namespace ralriVel
         /// Die Datei kommt vom Webserver und wird durchm Kompetenztest.NET automatisch erstellt.
         /// Es handelt sich um eine Servertypische Nachricht.
         /// </summary>
-        /// <param name="filename">Datei®berpr¸fng</param>
+        /// <param name="filename">Dateiüberprüfung</param>
         public static string CheckMessageFile(string filename)
         {
             string systemMessage = "";
@@ -756,11 +756,11 @@ namespace ralriVel
                 }
                 else
                 {
-                    // Datei enth‰lt eine Systemnachricht vom Web-Server.
+                    // Datei enthält eine Systemnachricht vom Web-Server.
                     systemMessage = systemMessage.Substring(clsSettings.constErrorKey.Length, systemMessage.Length - clsSettings.constErrorKey.Length) + reader.ReadToEnd();
                 }
 
-                // Objekt zum Lesen schlieﬂen
+                // Objekt zum Lesen schließen
                 reader.Close();
 
 
@@ -837,7 +837,7 @@ namespace ralriVel
 
         #region Help Onlinepage
         /// <summary>
-        /// Erstellt eine HTML-Hilfe-Seite f¸r die Online-Hilfe.
+        /// Erstellt eine HTML-Hilfe-Seite für die Online-Hilfe.
         /// </summary>
         public static string hlp_Create_HelpOnlinePage()
         {
@@ -871,7 +871,7 @@ namespace ralriVel
 
         #region Help Offlinepage
         /// <summary>
-        /// Erstellt eine HTML-Hilfe-Seite f¸r die Offline-Hilfe.
+        /// Erstellt eine HTML-Hilfe-Seite für die Offline-Hilfe.
         /// </summary>
         public static string hlp_Create_HelpOfflinePage()
         {
@@ -905,7 +905,7 @@ namespace ralriVel
 
         #region default page (Startseite)
         /// <summary>
-        /// Erstellt eine HTML-Hilfe-Seite f¸r die Startseite.
+        /// Erstellt eine HTML-Hilfe-Seite für die Startseite.
         /// </summary>
         public static string hlp_Create_IndexPage()
         {
@@ -946,7 +946,7 @@ namespace ralriVel
 
         #region adout-page
         /// <summary>
-        /// Erstellt eine HTML-Hilfe-Seite f¸r die Seite "?ber...".
+        /// Erstellt eine HTML-Hilfe-Seite für die Seite "Über...".
         /// </summary>
         public static string hlp_Create_AboutPage()
         {
@@ -985,7 +985,7 @@ namespace ralriVel
 
         #region Help Supportpage
         /// <summary>
-        /// Erstellt eine HTML-Hilfe-Seite f¸r die Support-Seite.
+        /// Erstellt eine HTML-Hilfe-Seite für die Support-Seite.
         /// </summary>
         public static string hlp_Create_SupportPage()
         {
@@ -1099,7 +1099,7 @@ namespace ralriVel
 
         #region No Plugins page
         /// <summary>
-        /// Erstellt eine HTML-Hilfe-Seite f¸r die Seite "Keine KT-Programme vorhanden".
+        /// Erstellt eine HTML-Hilfe-Seite für die Seite "Keine KT-Programme vorhanden".
         /// </summary>
         public static string hlp_Create_NoPluginsPage()
         {
@@ -1138,7 +1138,7 @@ namespace ralriVel
 
         #region description-page
         /// <summary>
-        /// Erstellt eine HTML-Hilfe-Seite f¸r ausgew‰hlte KT-Programme.
+        /// Erstellt eine HTML-Hilfe-Seite für ausgewählte KT-Programme.
         /// </summary>
         public static string hlp_Create_DescriptionPage(clsSettings.ktVersionFile selectedPlugin)
         {
@@ -1269,12 +1269,12 @@ namespace ralriVel
 
             while (TextValue.Read())
             {
-                // Inhalt der Rohdaten wird ‹bernommen, es findet kein Test statt.
+                // Inhalt der Rohdaten wird übernommen, es findet kein Test statt.
                 result += TextValue.Value;
             }
 
 
-            //beliebigen String zur¸ckkmen lassen
+            //beliebigen String zurückkmen lassen
             return result;
 
         }	// xmlExtractTextValue
